@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace EvdaVan.MobileSnapSHOT
+{
+    public class AirspaceLoader : MonoBehaviour
+    {
+        public float LineWidth = 0.5f;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace EvdaVan.MobileSnapSHOT
+{
+    public class DisplayOptionCommands : MonoBehaviour
+    {
+        public static bool isPhotoTickEnabled = true;
+    }
+}

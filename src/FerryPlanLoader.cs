@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace EvdaVan.MobileSnapSHOT
+{
+    public class FerryPlanLoader : MonoBehaviour
+    {
+        public bool IsFerryMode;
+    }
+}
