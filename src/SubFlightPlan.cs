@@ -575,18 +575,18 @@ namespace EvdaVan.MobileSnapSHOT
 
 		public void AddSubFlightPlanPhotos(List<FlightPlanPhotoPosition> allPhotosList)
 		{
-			// Over plannedPhotoMAX, only the first tenth of the list is copied. For example, 5000
-			// photos gives the first 500, not every tenth one. Copies are new objects, so the
-			// caller's list is left untouched.
+			// Over plannedPhotoMAX, every tenth photo of the list is copied. For example, 5000
+			// photos gives 500: the 1st, the 11th, the 21st and so on. Copies are new objects, so
+			// the caller's list is left untouched.
 			if (allPhotosList.Count > ConfigurationFilesLoader.FlyPlanLoader_Instance.plannedPhotoMAX)
 			{
 				LegPhotos = new List<FlightPlanPhotoPosition>();
 				for (int ndex = 0; ndex < allPhotosList.Count / 10; ndex++)
 				{
 					FlightPlanPhotoPosition photo = new FlightPlanPhotoPosition();
-					photo.id = allPhotosList[ndex].id;
-					photo.idServerAssigned = allPhotosList[ndex].idServerAssigned;
-					photo.position = allPhotosList[ndex].position;
+					photo.id = allPhotosList[ndex * 10].id;
+					photo.idServerAssigned = allPhotosList[ndex * 10].idServerAssigned;
+					photo.position = allPhotosList[ndex * 10].position;
 					LegPhotos.Add(photo);
 				}
 			}
