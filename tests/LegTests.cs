@@ -144,8 +144,10 @@ public class LegTests : SceneTest
     {
         Load();
         FlyPlanLoader.boolRecord.photoTicksShow = false;
+        loader.IsResetTicks = true;
         leg1.UpdateAllPhotoTicks();
         Assert.False(leg1.LegPhotos[0].photoLine.active);
+        Assert.False(loader.IsResetTicks);
         Assert.True(leg1.LegPhotos[15].photoLine.active);
         leg1.UpdateSubFlightPlanInfo(1, false);
         leg1.UpdateAllPhotoTicks();
