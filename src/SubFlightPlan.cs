@@ -211,6 +211,9 @@ namespace EvdaVan.MobileSnapSHOT
                 // Computed but never read.
                 float distanceFirstLastEndpoint = distanceBetween - distOtherEndpoint;
 
+                // A step that neither limiter takes leaves the end point where it is.
+                newPositionCopy = endPointChildren.FindChild(endPointString).position;
+
                 if (!ConfigurationFilesLoader.IsDemoMode)
                 {
                     //moving end point away according to photo space
@@ -340,8 +343,7 @@ namespace EvdaVan.MobileSnapSHOT
             yield return new WaitUntil(() => DragScript.IsDrag == false);
 
             // onlySendOnce is bumped below, so repeated calls during one drag send one command. It
-            // goes back to 0 only in sendCommand; if no closest photo is found, it stays at 1 and
-            // further drags are blocked.
+            // goes back to 0 in sendCommand, or at once if no closest photo is found.
             if (DragScript.IsDrag == false && onlySendOnce < 1)
             {
 
@@ -362,6 +364,10 @@ namespace EvdaVan.MobileSnapSHOT
 
                     yield return null;
                     StartCoroutine(sendCommand());
+                }
+                else
+                {
+                    onlySendOnce = 0;
                 }
             }
             yield break;
@@ -497,10 +503,9 @@ namespace EvdaVan.MobileSnapSHOT
                 EnableEndPoints(false);
             }
 
-            // End points come back automatically only before a run starts and outside PSU and
-            // ferry modes. The checks above turn them off again on the same frame when those modes
-            // hold.
-            if (LegShown && !ConfigurationFilesLoader.SnapShotInteraction_Instance.IsRunStarted && isEndpointsEnabled == false && !FlyPlanLoader.globBoolRecord.is_PSU_job && !FerryModeButtonScript.isFerryMode)
+            // End points come back automatically only before a run starts and outside trackup, PSU
+            // and ferry modes.
+            if (LegShown && !ConfigurationFilesLoader.SnapShotInteraction_Instance.IsRunStarted && isEndpointsEnabled == false && !FlyPlanLoader.globBoolRecord.is_PSU_job && !FerryModeButtonScript.isFerryMode && !ConfigurationFilesLoader.TrackupView_Instance.TrackUpMode)
             {
                 //show endpoints
                 EnableEndPoints(true);

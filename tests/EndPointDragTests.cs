@@ -82,5 +82,22 @@ public class EndPointDragTests : SceneTest
         Assert.Equal(41, start.transform.position.x, 4);
         DragTo(start, 0.5f);
         Assert.Equal(41, start.transform.position.x, 4);
+        // a refused first step leaves the end point where it is
+        DragTo(end, 0.5f);
+        Assert.Equal(42, end.transform.position.x, 4);
+    }
+
+    [Fact]
+    public void WithTheTicksHiddenOverTheMaximumAReleaseSendsNothingAndTheNextDragMoves()
+    {
+        // 45 photos keep every tenth, 4, still over 3
+        loader.plannedPhotoMAX = 3;
+        StartAdjusting();
+        GameObject end = strip.StartEndPoints.EndPoint;
+        DragTo(end, 7);
+        DragScript.IsDrag = false;
+        Frames.Run(5);
+        DragTo(end, 3);
+        Assert.Equal(30, end.transform.position.x, 4);
     }
 }

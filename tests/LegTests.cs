@@ -103,8 +103,6 @@ public class LegTests : SceneTest
         FerryModeButtonScript.isFerryMode = false;
         Frames.Run(1);
         Assert.True(leg1.LegStrips[0].StartEndPoints.StartPoint.activeSelf);
-        // before a run, the same frame brings them back
-        snap.IsRunStarted = true;
         ConfigurationFilesLoader.TrackupView_Instance.TrackUpMode = true;
         Frames.Run(1);
         Assert.False(leg1.LegStrips[0].StartEndPoints.StartPoint.activeSelf);
