@@ -20,7 +20,7 @@ namespace EvdaVan.MobileSnapSHOT
         public int lastPhotoIndex;
         public int displayedFirstPhotoIndex;
         public int displayedLastPhotoIndex;
-        public bool displayedPhotoIndicesChangedByUdpate;
+        public bool displayedPhotoIndicesChangedByUpdate;
         public bool isSinglePhotoStrip;
         public Vector3 firstPhotoPosition;
         public Vector3 lastPhotoPosition;

@@ -33,7 +33,7 @@ namespace EvdaVan.MobileSnapSHOT
             {
                 strip.displayedLastPhotoIndex = photoId;
             }
-            strip.displayedPhotoIndicesChangedByUdpate = true;
+            strip.displayedPhotoIndicesChangedByUpdate = true;
             leg.isCommandSent = true;
         }
     }

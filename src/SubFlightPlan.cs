@@ -175,11 +175,11 @@ namespace EvdaVan.MobileSnapSHOT
                 {
                     for (int i = 0; i < parentStripsGameObject.GetChildGameObject(0).GetChildCount(); ++i)
                     {
-                        String[] yollo = parentStripsGameObject.GetChildGameObject(0).GetChildGameObject(i).name.Split(new Char[] { ',' });
+                        String[] stripNameFields = parentStripsGameObject.GetChildGameObject(0).GetChildGameObject(i).name.Split(new Char[] { ',' });
                         // A strip child matches when its name equals its own first three comma
                         // fields joined with the fourth field of the end point name. For example,
                         // "a,b,c,7" matches an end point whose fourth field is 7.
-                        string parentInfo = yollo[0] + "," + yollo[1] + "," + yollo[2] + "," + stripSplit[3];
+                        string parentInfo = stripNameFields[0] + "," + stripNameFields[1] + "," + stripNameFields[2] + "," + stripSplit[3];
 
                         if (parentStripsGameObject.GetChildGameObject(0).GetChildGameObject(i).name.Equals(parentInfo) == true)
                         {
@@ -568,9 +568,9 @@ namespace EvdaVan.MobileSnapSHOT
 		public void AddSubFlightPlanStrips(List<FlyPlanStrip> allStripList)
 		{
 			LegStrips = new List<FlyPlanStrip>();
-			for (int ndex = 0; ndex < allStripList.Count; ndex++)
+			for (int index = 0; index < allStripList.Count; index++)
 			{
-				FlyPlanStrip strip = allStripList[ndex];
+				FlyPlanStrip strip = allStripList[index];
 				if (strip.legId == LegID)
 				{
 					LegStrips.Add(strip);
@@ -586,24 +586,24 @@ namespace EvdaVan.MobileSnapSHOT
 			if (allPhotosList.Count > ConfigurationFilesLoader.FlyPlanLoader_Instance.plannedPhotoMAX)
 			{
 				LegPhotos = new List<FlightPlanPhotoPosition>();
-				for (int ndex = 0; ndex < allPhotosList.Count / 10; ndex++)
+				for (int index = 0; index < allPhotosList.Count / 10; index++)
 				{
 					FlightPlanPhotoPosition photo = new FlightPlanPhotoPosition();
-					photo.id = allPhotosList[ndex * 10].id;
-					photo.idServerAssigned = allPhotosList[ndex * 10].idServerAssigned;
-					photo.position = allPhotosList[ndex * 10].position;
+					photo.id = allPhotosList[index * 10].id;
+					photo.idServerAssigned = allPhotosList[index * 10].idServerAssigned;
+					photo.position = allPhotosList[index * 10].position;
 					LegPhotos.Add(photo);
 				}
 			}
 			else
 			{
 				LegPhotos = new List<FlightPlanPhotoPosition>();
-				for (int ndex = 0; ndex < allPhotosList.Count; ndex++)
+				for (int index = 0; index < allPhotosList.Count; index++)
 				{
 					FlightPlanPhotoPosition photo = new FlightPlanPhotoPosition();
-					photo.id = allPhotosList[ndex].id;
-					photo.idServerAssigned = allPhotosList[ndex].idServerAssigned;
-					photo.position = allPhotosList[ndex].position;
+					photo.id = allPhotosList[index].id;
+					photo.idServerAssigned = allPhotosList[index].idServerAssigned;
+					photo.position = allPhotosList[index].position;
 					LegPhotos.Add(photo);
 				}
 			}
@@ -739,14 +739,14 @@ namespace EvdaVan.MobileSnapSHOT
 
 		public void UpdateStrips(float width)
 		{
-			for (int ndex = 0; ndex < LegStrips.Count; ndex++)
+			for (int index = 0; index < LegStrips.Count; index++)
 			{
 				// Only strips flagged as changed are redrawn, and each flag is cleared here.
 				// Scaling is then run for the whole flight plan.
-				if (LegStrips[ndex].displayedPhotoIndicesChangedByUdpate)
+				if (LegStrips[index].displayedPhotoIndicesChangedByUpdate)
 				{
-					LegStrips[ndex].UpdateStripAndTicks(width);
-					LegStrips[ndex].displayedPhotoIndicesChangedByUdpate = false;
+					LegStrips[index].UpdateStripAndTicks(width);
+					LegStrips[index].displayedPhotoIndicesChangedByUpdate = false;
 				}
 			}
 

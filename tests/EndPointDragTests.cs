@@ -60,7 +60,7 @@ public class EndPointDragTests : SceneTest
         string sent = "Photo id:4,legId:1,stripId:101 (UnityEngine.GameObject)";
         Assert.Single(output.ToString().Split(Environment.NewLine), line => line == sent);
         Assert.Equal(4, strip.displayedLastPhotoIndex);
-        Assert.True(strip.displayedPhotoIndicesChangedByUdpate);
+        Assert.True(strip.displayedPhotoIndicesChangedByUpdate);
         Assert.Equal(leg1.endPointTextureColor, texture.GetComponent<MeshRenderer>().material.color);
         Assert.Null(leg1.endPointTexture);
     }

@@ -161,12 +161,12 @@ public class LegTests : SceneTest
         Load();
         FlyPlanStrip flagged = leg1.LegStrips[0], other = leg1.LegStrips[1];
         flagged.displayedLastPhotoIndex = 4;
-        flagged.displayedPhotoIndicesChangedByUdpate = true;
+        flagged.displayedPhotoIndicesChangedByUpdate = true;
         other.displayedLastPhotoIndex = 9;
         leg1.UpdateStrips(0.3f);
         Assert.Equal(30, flagged.stripLine.points3[1].x);
         Assert.Equal(30, flagged.StartEndPoints.EndPoint.transform.position.x);
-        Assert.False(flagged.displayedPhotoIndicesChangedByUdpate);
+        Assert.False(flagged.displayedPhotoIndicesChangedByUpdate);
         Assert.Equal(40, other.stripLine.points3[1].x);
     }
 
