@@ -85,7 +85,7 @@ namespace EvdaVan.MobileSnapSHOT
         public bool IsForceUpdate = true;
         public bool IsFirstUpdate = true;
         static public bool demoIsCommandSent;
-        private Vector3 newPositionCopy = new Vector3(0, 0, 0);
+        private Vector3 newPositionCopy = Vector3.zero;
 
 
         /// <summary>
@@ -205,7 +205,7 @@ namespace EvdaVan.MobileSnapSHOT
                     FindClosestPhotoOther();
                 }
 
-                float distOtherEndpoint = Vector3.Distance(endPointChildren.FindChild(endPointString).transform.position,
+                float distOtherEndpoint = Vector3.Distance(endPointChildren.FindChild(endPointString).position,
                                           closestOther.GetComponent<MeshRenderer>().bounds.center);
 
                 // Computed but never read.
@@ -220,18 +220,14 @@ namespace EvdaVan.MobileSnapSHOT
                     //down limiter
                     if (endPoint.y >= 0 && distanceBetween > (endPointChildren.GetChild(indexStartEndPoint).up.y + 2f))
                     {
-                        Vector3 tempEndPointPosition = endPointChildren.FindChild(endPointString).position;
-
-                        newPositionCopy = tempEndPointPosition + endPointChildren.FindChild(endPointString).transform.up * (endPoint.y * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
+                        newPositionCopy = endPointChildren.FindChild(endPointString).position + endPointChildren.FindChild(endPointString).up * (endPoint.y * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                     }
                     //up limiter, moving up prevents other endpoints from flipping.
                     else if (endPoint.y < 0 && distanceBetween < stripNumberDist * 1.05)
                     {
                         if (stripNumber.GetComponent<MeshRenderer>().bounds.SqrDistance(endPointChildren.FindChild(endPointString).position) < 2)
                         {
-                            Vector3 tempPostion = endPointChildren.FindChild(endPointString).position;
-
-                            newPositionCopy = tempPostion - endPointChildren.FindChild(endPointString).transform.up * ((-endPoint.y) * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
+                            newPositionCopy = endPointChildren.FindChild(endPointString).position - endPointChildren.FindChild(endPointString).up * ((-endPoint.y) * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                         }
                     }
                 }
@@ -241,26 +237,20 @@ namespace EvdaVan.MobileSnapSHOT
                     //down limiter
                     if (endPoint.y >= 0.1 && distanceBetween > (endPointChildren.GetChild(indexStartEndPoint).up.y + 2f))
                     {
-                        Vector3 tempEndPointPosition = endPointChildren.FindChild(endPointString).position;
-
-                        newPositionCopy = tempEndPointPosition + endPointChildren.FindChild(endPointString).transform.up * (endPoint.y * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
+                        newPositionCopy = endPointChildren.FindChild(endPointString).position + endPointChildren.FindChild(endPointString).up * (endPoint.y * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                     }
                     //up limiter, moving up prevents other endpoints from flipping.
                     else if (endPoint.y < 0.1 && distanceBetween < stripNumberDist * 1.05)
                     {
                         if (stripNumber.GetComponent<MeshRenderer>().bounds.SqrDistance(endPointChildren.FindChild(endPointString).position) < 2)
                         {
-                            Vector3 tempPostion = endPointChildren.FindChild(endPointString).position;
-
-                            newPositionCopy = tempPostion - endPointChildren.FindChild(endPointString).transform.up * ((-endPoint.y) * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
+                            newPositionCopy = endPointChildren.FindChild(endPointString).position - endPointChildren.FindChild(endPointString).up * ((-endPoint.y) * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                         }
                     }
                 }
 
                 //update the new position for the endpoint
                 endPointChildren.FindChild(endPointString).SetPosition(newPositionCopy);
-
-                string[] getPhotoID = photoString.Split(new Char[] { ',', ':' });
 
                 // Planned photo ticks are shown only for legs below plannedPhotoMAX photos; larger
                 // legs keep them hidden.
@@ -285,8 +275,6 @@ namespace EvdaVan.MobileSnapSHOT
             // object found.
             float distance = Mathf.Infinity;
 
-            Vector3 position = endPointChildren.FindChild(endPointStringCopy).transform.position;
-
             foreach (GameObject go in gos)
             {
                 Vector3 diff = (go.GetComponent<MeshRenderer>().bounds.center) -
@@ -294,7 +282,7 @@ namespace EvdaVan.MobileSnapSHOT
                 float curDistance = diff.sqrMagnitude;
                 if (curDistance < distance)
                 {
-                    closest = go.gameObject;
+                    closest = go;
                     distance = curDistance;
                 }
             }
@@ -312,20 +300,18 @@ namespace EvdaVan.MobileSnapSHOT
             gosOther = parentPlannedPhotosGameObject.GetChildrenArray();
             float distanceOther = Mathf.Infinity;
 
-            Vector3 positionOther = endPointChildren.GetChildGameObject(indexStartEndPoint).transform.position;
-
             for (int i = 0; i < gosOther.Length; i++)
             {
 
                 if (gosOther[i].CompareTag("PhotoPosition"))
                 {
 
-                    Vector3 diffOther = (gosOther[i].transform.GetComponent<MeshRenderer>().bounds.center) -
-                    (endPointChildren.GetChildGameObject(indexStartEndPoint).transform.GetComponent<MeshRenderer>().bounds.center);
+                    Vector3 diffOther = (gosOther[i].GetComponent<MeshRenderer>().bounds.center) -
+                    (endPointChildren.GetChildGameObject(indexStartEndPoint).GetComponent<MeshRenderer>().bounds.center);
                     float curDistanceOther = diffOther.sqrMagnitude;
                     if (curDistanceOther < distanceOther)
                     {
-                        closestOther = gosOther[i].gameObject;
+                        closestOther = gosOther[i];
                         distanceOther = curDistanceOther;
                     }
                 }
