@@ -121,16 +121,13 @@ namespace EvdaVan.MobileSnapSHOT
         {
             yield return null;
 
-            if (FlyPlanLoader.boolRecord.photoTicksShow == false || FlyPlanLoader.boolRecord.photoTicksShow == true)
-            {
-                yield return new WaitForSeconds(0.5f);
-                plannedPhotosRenderer = parentPlannedPhotosGameObject.GetComponentsInChildren<MeshRenderer>(true);
+            yield return new WaitForSeconds(0.5f);
+            plannedPhotosRenderer = parentPlannedPhotosGameObject.GetComponentsInChildren<MeshRenderer>(true);
 
-                while (true)
-                {
-                    plannedPhotosRenderer = parentPlannedPhotosGameObject.GetComponentsInChildren<MeshRenderer>(true);
-                    yield return new WaitForSeconds(.5f);
-                }
+            while (true)
+            {
+                plannedPhotosRenderer = parentPlannedPhotosGameObject.GetComponentsInChildren<MeshRenderer>(true);
+                yield return new WaitForSeconds(.5f);
             }
         }
 
@@ -148,12 +145,7 @@ namespace EvdaVan.MobileSnapSHOT
                 // below.
                 Vector3 endPoint = endPointChildren.FindChildTransform(endPointString).InverseTransformPoint(DragScript.globalDrags);
 
-                // Every pass assigns the same value, so the loop leaves adjustlegID equal to the
-                // sixth field of the split end point name.
-                for (int i = 0; i < 10; i++)
-                {
-                    adjustlegID = endPointStringSplit[5];
-                }
+                adjustlegID = endPointStringSplit[5];
 
                 // Start end points take the next sibling and End end points the previous one, so
                 // indexStartEndPoint points at the opposite end of the same strip. A name with
@@ -615,11 +607,7 @@ namespace EvdaVan.MobileSnapSHOT
 			{
 				photo.photolegID = LegID;
 				photo.photolegID_INT = (int)LegID;
-                // This condition is always true, so every photo tick is drawn.
-                if (FlyPlanLoader.boolRecord.photoTicksShow == true || FlyPlanLoader.boolRecord.photoTicksShow == false)
-                {
-                    photo.DisplayPhotoTick();
-                }
+                photo.DisplayPhotoTick();
 
 				//match the photos to their respective strips
 				foreach (FlyPlanStrip strip in LegStrips)
