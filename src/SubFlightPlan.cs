@@ -44,7 +44,7 @@ namespace EvdaVan.MobileSnapSHOT
         public BoxCollider[] plannedPhotosColliders;
         public Transform endPointChildren;
 
-        private GameObject stripNumber;
+        private GameObject stripLine;
         private string endPointStringCopy;
         private string adjustlegID;
         private int indexStartEndPoint;
@@ -161,9 +161,9 @@ namespace EvdaVan.MobileSnapSHOT
 
                 String[] stripSplit = endPointString.Split(new Char[] { ',' });
 
-                // stripNumber is cached for the whole drag and cleared in waitBeforeSending, so
+                // stripLine is cached for the whole drag and cleared in waitBeforeSending, so
                 // this lookup runs once per drag.
-                if (stripNumber == null)
+                if (stripLine == null)
                 {
                     for (int i = 0; i < parentStripsGameObject.GetChildGameObject(0).GetChildCount(); ++i)
                     {
@@ -175,7 +175,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                         if (parentStripsGameObject.GetChildGameObject(0).GetChildGameObject(i).name.Equals(parentInfo) == true)
                         {
-                            stripNumber = parentStripsGameObject.GetChildGameObject(0).GetChildGameObject(i);
+                            stripLine = parentStripsGameObject.GetChildGameObject(0).GetChildGameObject(i);
                         }
                     }
                 }
@@ -185,8 +185,8 @@ namespace EvdaVan.MobileSnapSHOT
 
                 // Diagonal of the strip's render bounds, used as the longest length the end points
                 // may span before an outward move is refused.
-                float stripNumberDist = Vector3.Distance(stripNumber.GetComponent<MeshRenderer>().bounds.min,
-                                                              stripNumber.GetComponent<MeshRenderer>().bounds.max);
+                float stripLineLength = Vector3.Distance(stripLine.GetComponent<MeshRenderer>().bounds.min,
+                                                              stripLine.GetComponent<MeshRenderer>().bounds.max);
 
                 endPointStringCopy = endPointString;
 
@@ -215,9 +215,9 @@ namespace EvdaVan.MobileSnapSHOT
                         newPositionCopy = endPointChildren.FindChild(endPointString).position + endPointChildren.FindChild(endPointString).up * (endPoint.y * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                     }
                     //up limiter, moving up prevents other endpoints from flipping.
-                    else if (endPoint.y < 0 && distanceBetween < stripNumberDist * 1.05)
+                    else if (endPoint.y < 0 && distanceBetween < stripLineLength * 1.05)
                     {
-                        if (stripNumber.GetComponent<MeshRenderer>().bounds.SqrDistance(endPointChildren.FindChild(endPointString).position) < 2)
+                        if (stripLine.GetComponent<MeshRenderer>().bounds.SqrDistance(endPointChildren.FindChild(endPointString).position) < 2)
                         {
                             newPositionCopy = endPointChildren.FindChild(endPointString).position - endPointChildren.FindChild(endPointString).up * ((-endPoint.y) * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                         }
@@ -232,9 +232,9 @@ namespace EvdaVan.MobileSnapSHOT
                         newPositionCopy = endPointChildren.FindChild(endPointString).position + endPointChildren.FindChild(endPointString).up * (endPoint.y * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                     }
                     //up limiter, moving up prevents other endpoints from flipping.
-                    else if (endPoint.y < 0.1 && distanceBetween < stripNumberDist * 1.05)
+                    else if (endPoint.y < 0.1 && distanceBetween < stripLineLength * 1.05)
                     {
-                        if (stripNumber.GetComponent<MeshRenderer>().bounds.SqrDistance(endPointChildren.FindChild(endPointString).position) < 2)
+                        if (stripLine.GetComponent<MeshRenderer>().bounds.SqrDistance(endPointChildren.FindChild(endPointString).position) < 2)
                         {
                             newPositionCopy = endPointChildren.FindChild(endPointString).position - endPointChildren.FindChild(endPointString).up * ((-endPoint.y) * (FingerGesturesExtensions.Inches(ConfigurationFilesLoader.CameraController_Instance.GetCameraDistance()) * 2));
                         }
@@ -327,7 +327,7 @@ namespace EvdaVan.MobileSnapSHOT
 
                 // Resetting the cached strip and opposite photo makes the next drag search again.
                 closestOtherString = closestOther.ToString();
-                stripNumber = null;
+                stripLine = null;
                 closestOther = null;
 
                 onlySendOnce++;
